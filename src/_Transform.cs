@@ -1,0 +1,7 @@
+using UnityEngine;
+public static class _Transform
+{
+    public static void SetTransformOnTheCenterOfEditorScreen(this Transform t)
+    {
+    }
+}
