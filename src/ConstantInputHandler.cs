@@ -12,6 +12,9 @@ public class ConstantInputHandler : MonoBehaviour
         _constantInput = new ConstantInput();
         _constantInput.Enable();
         _constantInput.UI.Menu.performed += MenuBtn;
+        _constantInput.UI.Back.performed += BackBtn;
+        _constantInput.UI.MouseMove.performed += MouseMove;
+        _constantInput.UI.GamepadMove.performed += GamepadMove;
     }
     /// <summary>
     /// Checks run in priority order and only the first match acts: the popup first, then settings,
