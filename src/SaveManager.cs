@@ -73,6 +73,8 @@ public class SaveManager : MonoBehaviour
                     // throwing.
                     SaveState = formatter.Deserialize(stream) as SaveState;
                 }
+                // An older save's arrays are resized to the current lengths.
+                SaveState.CompareVariablesAndSizesInEmptySaveState(new SaveState());
             }
             catch
             {
