@@ -156,6 +156,12 @@ public class RuleTests : GameTest
         Play("click Upgrades", "key escape", "wait 1");
         Assert.False(MenuController.Instance.UpgradesPanel.IsOpened);
         Assert.True(GameManager.Instance.IsInMenu);
+
+        // The gamepad hides and locks the cursor; moving the mouse brings it back.
+        UnityEngine.InputSystem.InputSystem.Press("<Gamepad>/leftStick");
+        Assert.Equal((CursorLockMode.Locked, false), (Cursor.lockState, Cursor.visible));
+        Play("point 10 10");
+        Assert.Equal((CursorLockMode.None, true), (Cursor.lockState, Cursor.visible));
     }
 
     [Fact]
