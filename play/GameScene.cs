@@ -91,7 +91,7 @@ public static class GameScene
         Set(music, "source", Add<AudioSource>(music), "menuClip", Clip("menu"), "gameplayClip", Clip("gameplay"));
         var sfx = C<SfxManager>("SfxManager", cm);
         Set(sfx, "source", Add<AudioSource>(sfx));
-        foreach (var n in "collect level levelExplosion levelExplosion2 summaryBar uiUpgrade virusPulse hit kill click".Split(' ')) Set(sfx, n + "Clip", Clip(n));
+        foreach (var n in "collect level levelExplosion levelExplosion2 summaryBar uiUpgrade virusPulse hit kill".Split(' ')) Set(sfx, n + "Clip", Clip(n));
         C<ConstantInputHandler>("ConstantInputHandler", cm);
         C<AnalyticManager>("AnalyticManager", cm);
 

@@ -9,7 +9,7 @@ public class SfxManager : MonoBehaviour
 
     [SerializeField] private AudioSource source;
     [SerializeField] private AudioClip collectClip, levelClip, levelExplosionClip, levelExplosion2Clip, summaryBarClip,
-        uiUpgradeClip, virusPulseClip, hitClip, killClip, clickClip;
+        uiUpgradeClip, virusPulseClip, hitClip, killClip;
 
     private void Awake()
     {
@@ -25,7 +25,6 @@ public class SfxManager : MonoBehaviour
     public void VirusPulseSound() => source.PlayOneShot(virusPulseClip);
     public void HitSound() => source.PlayOneShot(hitClip);
     public void KillSound() => source.PlayOneShot(killClip);
-    public void ClickSound() => source.PlayOneShot(clickClip);
 
     public void SetVolume(float volume)
     {

@@ -13,8 +13,6 @@ public class Stat
 
     public Stat(float baseValue) { this.baseValue = baseValue; }
 
-    public float BaseValue { get => baseValue; set => baseValue = value; }
-
     public float Value
     {
         get

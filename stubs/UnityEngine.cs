@@ -74,7 +74,6 @@ public class Object
     public static void DontDestroyOnLoad(Object target) { var g = target as GameObject ?? (target as Component)?.gameObject; if (g) g.tr.root.gameObject.keep = true; }
     public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
         all.Where(g => !g.IsAsset && (includeInactive || g.activeInHierarchy)).SelectMany(g => g.comps.Prepend<Object>(g)).OfType<T>().ToArray();
-    public static T FindObjectOfType<T>(bool includeInactive = false) where T : Object => FindObjectsOfType<T>(includeInactive).FirstOrDefault();
     public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null, default);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null, default);
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, null, position, rotation);
@@ -267,7 +266,6 @@ public static class Time
     public static float unscaledDeltaTime { get; internal set; }
     public static float time => (float)T;
     public static float unscaledTime => (float)U;
-    public static float realtimeSinceStartup => (float)U;
     public static int frameCount { get; internal set; }
 }
 
@@ -473,10 +471,7 @@ public static class PlayerPrefs
     public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s, C) : defaultValue;
     public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", C));
     public static float GetFloat(string key, float defaultValue = 0) => Get(key, 'f') is string s ? float.Parse(s, C) : defaultValue;
-    public static void SetString(string key, string value) => Set(key, "s" + value);
-    public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
     public static bool HasKey(string key) => D.ContainsKey(key);
-    public static void DeleteAll() { D.Clear(); Save(); }
     public static void Save()
     {
         var lines = D.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)).ToList();
@@ -510,7 +505,6 @@ public class Animator : Behaviour
 {
     readonly HashSet<string> set = new();
     public void SetTrigger(string name) => set.Add(name);
-    public bool GetBool(string name) => set.Contains(name);
 }
 public class AudioSource : Behaviour
 {
@@ -568,7 +562,6 @@ public struct Keyframe
 public class Camera : Behaviour
 {
     public float orthographicSize = 5;
-    public static Camera main => Live<Camera>().FirstOrDefault(c => c.enabled);
     Vector3 Map(Vector3 p, float k, float dir)
     {
         var c = transform.position;
