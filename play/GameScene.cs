@@ -170,6 +170,7 @@ public static class GameScene
         var treePanel = O("Tree", up).transform;
         var perksPanel = O("Perks", up, false);
         Txt("PerksInfo", perksPanel.transform, "perks_info");
+        var perkRowBtns = new[] { Btn("PerkRow0", perksPanel.transform, null), Btn("PerkRow1", perksPanel.transform, null) };
         Set(upc, "treeBookmark", treeTab.transform, "perkBookmark", perksTab.transform, "treePanel", treePanel.gameObject, "perkPanel", perksPanel,
             "perkArrows", arrows.gameObject, "perksBtn", perksTab, "perksTxt", perksTxt, "glitchedMaterial", new Material());
         var tooltip = O("Tooltip", up, false).transform;
@@ -249,7 +250,8 @@ public static class GameScene
         var dlgTxt = Txt("DialogueText", dlg);
         var dialogue = Set(Add<DialoguePanel>(dlg.parent), "txt", dlgTxt, "typewriter", Add<TypewriterByCharacter>(dlgTxt));
         Btn("DialogueClose", dlg, dialogue.ClosePanelBtn);
-        Panel("PerkPicker", canvas, out var perkPickerCtl);
+        var picker = Panel("PerkPicker", canvas, out var perkPickerCtl);
+        var perkBtns = new[] { Btn("Perk0", picker, null), Btn("Perk1", picker, null) };
 
         var timesUp = C<PanelAnimation>("TimesUp", canvas, false);
         Txt("TimesUpText", timesUp.transform, "times_up");
@@ -287,8 +289,14 @@ public static class GameScene
             "levelDialogues", new[] { D("dialogue_level_1", 1), D("dialogue_level_5", 5), D("dialogue_level_10", 10) },
             "beforeSkillDialogues", new[] { new LocalisedString { key = "dialogue_skill_before_0" } },
             "afterSkillDialogues", new[] { new LocalisedString { key = "dialogue_skill_after_0" } });
-        Set(Add<PerksManager>(gm), "perkRows", new[] {
+        var perks = Set(Add<PerksManager>(gm), "upgradesPanel", upc, "perkTxts", new[] { Txt("Perk0Name", perkBtns[0].transform), Txt("Perk1Name", perkBtns[1].transform) }, "perkRows", new[] {
             new PerkRow { UnlockLvl = 1, Perks = new[] { Pk(UpgradeType.PlayerDamage, StatModType.Flat, 1), Pk(UpgradeType.PlayerAttackSpeed, StatModType.Percent, 20) } },
             new PerkRow { UnlockLvl = 5, Perks = new[] { Pk(UpgradeType.DataPrice, StatModType.Flat, 1), Pk(UpgradeType.SessionTime, StatModType.Flat, 5) } } });
+        for (int i = 0; i < 2; i++)
+        {
+            int n = i;
+            perkRowBtns[n].onClick.AddListener(() => perks.OpenPerkPicker(n));
+            perkBtns[n].onClick.AddListener(() => perks.PickPerk(n));
+        }
     }
 }

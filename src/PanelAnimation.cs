@@ -14,8 +14,10 @@ public class PanelAnimation : MonoBehaviour
     {
         // Already open: no replay of the pop-in.
         if (gameObject.activeSelf && !closing) return;
-        closing = false;
         transform.DOKill();
+        // A close cut short reopens as from closed, so OnEnable handlers run again.
+        if (closing) gameObject.SetActive(false);
+        closing = false;
         if (!gameObject.activeSelf) transform.localScale = Vector3.zero;
         gameObject.SetActive(true);
         transform.DOScale(Vector3.one, duration).SetUpdate(true).SetEase(Ease.OutBack);

@@ -1,4 +1,5 @@
 using System;
+using TMPro;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,10 @@ public class PerksManager : MonoBehaviour
     public static PerksManager Instance;
 
     [SerializeField] private PerkRow[] perkRows;
+    [SerializeField] private TextMeshProUGUI[] perkTxts;
+    [SerializeField] private UpgradesPanelController upgradesPanel;
+
+    private int openRow;
 
     private void Awake()
     {
@@ -29,6 +34,24 @@ public class PerksManager : MonoBehaviour
     public PerkRow GetPerkRow(int row)
     {
         return perkRows[row];
+    }
+
+    // Opens the picker for a row once maxLevelReached reaches its unlock level; the texts name its perks.
+    public void OpenPerkPicker(int row)
+    {
+        if (SaveManager.SaveState.maxLevelReached < perkRows[row].UnlockLvl) return;
+        openRow = row;
+        for (int i = 0; i < perkTxts.Length; i++) perkTxts[i].text = LocalisationSystem.GetTxt("perk_" + row + "_" + i);
+        MenuController.Instance.PerkPickerPanel.OpenPanel(true);
+    }
+
+    // Keeps the picked perk of the open row, saves, closes the picker and refreshes the perk cue.
+    public void PickPerk(int index)
+    {
+        SaveManager.SaveState.perkIndexes[openRow] = index;
+        SaveManager.Instance.SaveGlobalFile();
+        MenuController.Instance.PerkPickerPanel.ClosePanel();
+        upgradesPanel.CheckIfUnlockPerks();
     }
 }
 

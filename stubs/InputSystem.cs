@@ -6,21 +6,17 @@ using UnityEngine.InputSystem.Controls;
 
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionType { Value, Button, PassThrough }
-
     public class InputAction
     {
         internal static readonly List<InputAction> Enabled = new List<InputAction>();
         private readonly List<string> bindings = new List<string>();
         public string name { get; }
-        public InputActionType type { get; }
         public bool enabled { get; private set; }
         public event Action<CallbackContext> performed;
 
-        public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
+        public InputAction(string name = null, string binding = null)
         {
             this.name = name;
-            this.type = type;
             if (binding != null) AddBinding(binding);
         }
         public void AddBinding(string path) => bindings.Add(path);
@@ -40,11 +36,10 @@ namespace UnityEngine.InputSystem
             foreach (var a in InputAction.Enabled.ToArray())
                 if (a.enabled && a.IsBound(bindingPath)) a.Perform();
         }
-        // Stub-only: moves the mouse, then performs the pointer actions.
+        // Stub-only: moves the mouse, then performs the mouse-delta actions.
         public static void MovePointer(Vector2 screenPos)
         {
             Mouse.current.position.value = screenPos;
-            Press("<Mouse>/position");
             Press("<Mouse>/delta");
         }
     }

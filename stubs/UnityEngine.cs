@@ -331,8 +331,14 @@ public static class EngineLoop
             Call(b, "OnEnable");
             if (b is MonoBehaviour m && !m.started && !starts.Contains(m)) starts.Add(m);
         }
-        else if ((!on || !b.en) && b.live) { b.live = false; Call(b, "OnDisable"); }
+        else if ((!on || !b.en) && b.live) Off(b);
         if (!g.activeInHierarchy) (b as MonoBehaviour)?.StopAllCoroutines();
+    }
+    static void Off(Behaviour b)
+    {
+        b.live = false;
+        Call(b, "OnDisable");
+        if (b is Collider2D c) Physics2D.Stop(c);
     }
     internal static void Kill(Object o)
     {
@@ -340,7 +346,7 @@ public static class EngineLoop
         var g = o as GameObject;
         var gs = g is null ? new List<GameObject>() : Tree(g);
         var cs = g is null ? (o is Component k ? new List<Component> { k } : new List<Component>()) : gs.SelectMany(x => x.comps).ToList();
-        foreach (var c in cs) if (c is Behaviour b && b.live) { b.live = false; Call(b, "OnDisable"); }
+        foreach (var c in cs) if (c is Behaviour b && b.live) Off(b);
         foreach (var c in cs) { (c as MonoBehaviour)?.StopAllCoroutines(); if (c.awoken) Call(c, "OnDestroy"); c.destroyed = true; }
         foreach (var x in gs) x.destroyed = true;
         all.RemoveAll(x => x.destroyed);
@@ -500,7 +506,7 @@ public class Material : Object { }
 public class Sprite : Object { }
 public class AudioClip : Object { }
 public class Canvas : Behaviour { }
-public class CanvasGroup : Behaviour { public float alpha = 1; public bool interactable = true, blocksRaycasts = true; }
+public class CanvasGroup : Behaviour { public float alpha = 1; public bool interactable = true; }
 public class Animator : Behaviour
 {
     readonly HashSet<string> set = new();
@@ -510,7 +516,6 @@ public class AudioSource : Behaviour
 {
     public AudioClip clip;
     public float volume = 1;
-    public bool loop;
     public bool isPlaying { get; private set; }
     public void Play() => isPlaying = true;
     public void Stop() => isPlaying = false;
@@ -589,7 +594,6 @@ public static class Screen
     public static int height { get; private set; } = 1080;
     public static bool fullScreen = true;
     public static Resolution[] resolutions => new[] { R(1280, 720), R(1600, 900), R(1920, 1080), R(2560, 1440) };
-    public static Resolution currentResolution => R(width, height);
     public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
     static Resolution R(int w, int h) => new() { width = w, height = h };
 }
@@ -634,8 +638,17 @@ public static class Physics2D
         pairs = now;
         foreach (var (a, b) in gone) Pair(a, b, "OnTriggerExit2D");
     }
+    // A collider that is disabled, deactivated or destroyed ends its touching pairs: both sides get the exit (callbacksOnDisable).
+    internal static void Stop(Collider2D c)
+    {
+        foreach (var (k, (a, b)) in pairs.Where(p => ReferenceEquals(p.Value.Item1, c) || ReferenceEquals(p.Value.Item2, c)).ToList())
+        {
+            pairs.Remove(k);
+            Pair(a, b, "OnTriggerExit2D");
+        }
+    }
     static void Pair(Collider2D a, Collider2D b, string n) { Send(a, b, n); Send(b, a, n); }
-    static void Send(Collider2D to, Collider2D other, string n) { if (to.gameObject && to.gameObject.activeInHierarchy) foreach (var m in to.GetComponents<MonoBehaviour>()) Call(m, n, other); }
+    static void Send(Collider2D to, Collider2D other, string n) { if (to.gameObject && (to.gameObject.activeInHierarchy || n == "OnTriggerExit2D")) foreach (var m in to.GetComponents<MonoBehaviour>()) Call(m, n, other); }
 }
 
 public static class Random

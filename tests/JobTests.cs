@@ -133,7 +133,13 @@ public class JobTests : GameTest
         Assert.Contains("PerksInfo", screen);
         Assert.DoesNotContain("PopupText", screen);
 
-        SaveManager.SaveState.perkIndexes[0] = 0;
+        Assert.DoesNotContain("[Perk0]", Play("click PerkRow1", "wait 1"));
+        Assert.Contains("Perk1Name: " + Txt("perk_0_1"), Play("click PerkRow0", "wait 1"));
+        Assert.DoesNotContain("[Perk0]", Play("key escape", "wait 1"));
+        screen = Play("click PerkRow0", "wait 1", "click Perk0", "wait 1");
+        Assert.DoesNotContain("[Perk0]", screen);
+        Assert.DoesNotContain("PerkArrows", screen);
+        Assert.Equal(0, SaveManager.SaveState.perkIndexes[0]);
         Play("click CloseUpgrades");
         Assert.Equal(2f, PlayerStats.Instance.Damage.Value);
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using _Scripts.Extensions;
@@ -162,6 +163,26 @@ public class RuleTests : GameTest
         Assert.Equal((CursorLockMode.Locked, false), (Cursor.lockState, Cursor.visible));
         Play("point 10 10");
         Assert.Equal((CursorLockMode.None, true), (Cursor.lockState, Cursor.visible));
+    }
+
+    [Fact]
+    public void LightZoneBuffEndsWhenACompletedStageRemovesTheOrb()
+    {
+        Random.InitState(5);
+        Start(false);
+        SpawnerStats.Instance.LightMinionChance.AddFlat(100, this);
+        Play("click Play");
+        var stats = PlayerStats.Instance;
+        var before = (stats.AttackRange.Value, stats.AttackSpeed.Value);
+        Object.FindObjectsOfType<LightMinionController>().First().GetDamage(1000, Vector2.zero, false);
+        Play("wait 1");
+        var orb = CameraController.Instance.Cam.WorldToScreenPoint(Object.FindObjectsOfType<LightOrbController>().First().transform.position);
+        Play($"point {orb.x} {orb.y}", "wait 2");
+        Assert.True(stats.AttackRange.Value > before.Item1);
+
+        PointsManager.Instance.AddPoints(100, 0);
+        Play("wait 1");
+        Assert.Equal(before, (stats.AttackRange.Value, stats.AttackSpeed.Value));
     }
 
     [Fact]
