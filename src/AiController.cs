@@ -54,10 +54,7 @@ public class AiController : MonoBehaviour
             int index = i < chosen.Length ? chosen[i] : -1;
             if (index < 0 || index >= row.Perks.Length) continue;
             var p = row.Perks[index];
-            var stat = p.UpgradeType.GetStat();
-            if (stat == null) continue;
-            if (p.ModifierType == StatModType.Flat) stat.AddFlat(p.Value, row, true);
-            else stat.AddPercent(p.Value, row, true);
+            p.UpgradeType.GetStat()?.Add(p.Value, p.ModifierType, row, true);
         }
     }
 }

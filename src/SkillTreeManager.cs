@@ -54,12 +54,6 @@ public class SkillTreeManager : MonoBehaviour
     /// </summary>
     public void ApplyEffect(SkillNode node)
     {
-        Stat stat = node.Data.UpgradeType.GetStat();
-        if (stat == null) return;
-
-        if (node.Data.ModifierType == StatModType.Flat)
-            stat.AddFlat(node.GetCurrentLvlValue(), node, true);
-        else
-            stat.AddPercent(node.GetCurrentLvlValue(), node, true);
+        node.Data.UpgradeType.GetStat()?.Add(node.GetCurrentLvlValue(), node.Data.ModifierType, node, true);
     }
 }

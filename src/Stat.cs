@@ -27,14 +27,14 @@ public class Stat
         }
     }
 
-    public void AddFlat(float value, object source, bool replace = false) => Add(value, false, source, replace);
-    public void AddPercent(float value, object source, bool replace = false) => Add(value, true, source, replace);
+    public void AddFlat(float value, object source, bool replace = false) => Add(value, StatModType.Flat, source, replace);
+    public void AddPercent(float value, object source, bool replace = false) => Add(value, StatModType.Percent, source, replace);
 
-    private void Add(float value, bool percent, object source, bool replace)
+    public void Add(float value, StatModType type, object source, bool replace = false)
     {
         // replace drops every earlier modifier of this source first, so reapplying never stacks.
         if (replace) RemoveModifiersFromSource(source);
-        modifiers.Add((value, percent, source));
+        modifiers.Add((value, type == StatModType.Percent, source));
     }
 
     public void RemoveModifiersFromSource(object source) => modifiers.RemoveAll(m => ReferenceEquals(m.source, source));
