@@ -68,7 +68,7 @@ public class Host
         var b = Find<Button>(name);
         if (!b) output.WriteLine("no such button: " + name);
         else if (!b.interactable) output.WriteLine("no such button: " + name + " (locked)");
-        else if (Behind(b.transform)) output.WriteLine("no such button: " + name + " (behind the popup)");
+        else if (Behind(b)) output.WriteLine("no such button: " + name + " (behind the popup)");
         else
         {
             EventSystem.current.SetSelectedGameObject(b.gameObject); // a click selects the button, as in Unity
@@ -77,12 +77,10 @@ public class Host
     }
 
     // The popup's full-screen backdrop catches every click outside it while the popup is active.
-    static bool Behind(Transform t)
+    static bool Behind(Button b)
     {
         var popup = GenericPopup.Instance;
-        if (!popup || !popup.gameObject.activeInHierarchy) return false;
-        for (; t; t = t.parent) if (t == popup.transform) return false;
-        return true;
+        return popup && popup.gameObject.activeInHierarchy && !popup.GetComponentsInChildren<Button>().Contains(b);
     }
 
     void Set(string name, string value)

@@ -43,9 +43,7 @@ public class FinderController : MonoBehaviour
 
     private void Update()
     {
-        Vector2 pos = transform.position, toTarget = PointerPos() - pos;
-        float step = Stats.MovementSpeed.Value * Time.deltaTime, dist = toTarget.magnitude;
-        transform.position = dist <= step ? pos + toTarget : pos + toTarget * (step / dist);
+        transform.position = Vector2.MoveTowards(transform.position, PointerPos(), Stats.MovementSpeed.Value * Time.deltaTime);
 
         if (!attacking) return;
         attackTimer += Time.deltaTime;

@@ -9,8 +9,7 @@ namespace UnityEngine.Analytics
     public static class Analytics
     {
         public static List<string> SentEvents = new List<string>();
-        public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, null);
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static AnalyticsResult CustomEvent(string customEventName)
         {
             SentEvents.Add(customEventName);
             Console.WriteLine("Analytics: " + customEventName);

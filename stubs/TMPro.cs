@@ -38,6 +38,5 @@ namespace TMPro
             set { if (value == m_Value || options.Count == 0) return; m_Value = Mathf.Clamp(value, 0, options.Count - 1); onValueChanged.Invoke(m_Value); }
         }
         public void AddOptions(List<string> texts) { foreach (var t in texts) options.Add(new OptionData(t)); }
-        public void ClearOptions() { options.Clear(); m_Value = 0; }
     }
 }

@@ -149,7 +149,6 @@ public sealed class GameObject : Object
     public T GetComponent<T>() => comps.OfType<T>().FirstOrDefault();
     public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
     public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
-    public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
         Tree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
 }
@@ -163,7 +162,6 @@ public class Component : Object
     public T GetComponent<T>() => gameObject.GetComponent<T>();
     public T[] GetComponents<T>() => gameObject.GetComponents<T>();
     public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
-    public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 }
 
@@ -185,7 +183,6 @@ public class MonoBehaviour : Behaviour
         c.Step(); // runs to the first yield
         return c;
     }
-    public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
     public void StopAllCoroutines() { foreach (var c in routines) if (ReferenceEquals(c.owner, this)) c.done = true; }
 }
 
@@ -265,7 +262,6 @@ public static class Time
     public static float deltaTime { get; internal set; }
     public static float unscaledDeltaTime { get; internal set; }
     public static float time => (float)T;
-    public static float unscaledTime => (float)U;
     public static int frameCount { get; internal set; }
 }
 
@@ -658,7 +654,6 @@ public static class Random
     public static float value => (float)r.NextDouble();
     public static float Range(float min, float max) => min + (max - min) * value;
     public static int Range(int min, int max) => min >= max ? min : r.Next(min, max); // max exclusive
-    public static Vector2 insideUnitCircle { get { float a = value * 2 * MathF.PI, d = MathF.Sqrt(value); return new(MathF.Cos(a) * d, MathF.Sin(a) * d); } }
 }
 
 public static class Mathf
@@ -673,14 +668,9 @@ public static class Mathf
     public static int Min(int a, int b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
     public static int Max(int a, int b) => a > b ? a : b;
-    public static float Abs(float f) => MathF.Abs(f);
-    public static int Abs(int value) => Math.Abs(value);
     public static float Sin(float f) => MathF.Sin(f);
     public static float Cos(float f) => MathF.Cos(f);
     public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-    public static float Sqrt(float f) => MathF.Sqrt(f);
-    public static int FloorToInt(float f) => (int)MathF.Floor(f);
-    public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
     public static int RoundToInt(float f) => (int)MathF.Round(f);
 
     static readonly int[] perm = Perm();
