@@ -56,11 +56,7 @@ namespace DG.Tweening
             return left;
         }
 
-        public void Kill(bool complete = false)
-        {
-            if (complete && loops >= 0) Advance(1e9f);
-            killed = true;
-        }
+        public void Kill() => killed = true;
 
         internal virtual bool Dead() => target is UnityEngine.Object o && o == null;
         internal abstract void Begin();
@@ -165,19 +161,16 @@ namespace DG.Tweening
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration) =>
             Tweener.To<Vector3, VectorOptions>(target, () => target.localScale, v => target.localScale = v, endValue, duration, (a, b, k) => a + (b - a) * k);
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, float endValue, float duration) =>
-            target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-
         public static TweenerCore<Color, Color, ColorOptions> DOColor(this Image target, Color endValue, float duration) =>
             Tweener.To<Color, ColorOptions>(target, () => target.color, c => target.color = c, endValue, duration,
                 (a, b, k) => new Color(a.r + (b.r - a.r) * k, a.g + (b.g - a.g) * k, a.b + (b.b - a.b) * k, a.a + (b.a - a.a) * k));
 
-        // Kills the running tweens of this target (completing them first if asked); returns how many.
-        public static int DOKill(this Component target, bool complete = false)
+        // Kills the running tweens of this target; returns how many.
+        public static int DOKill(this Component target)
         {
             int n = 0;
             foreach (var t in Tween.Running.ToArray())
-                if (!t.killed && ReferenceEquals(t.target, target)) { t.Kill(complete); n++; }
+                if (!t.killed && ReferenceEquals(t.target, target)) { t.Kill(); n++; }
             return n;
         }
     }

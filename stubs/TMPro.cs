@@ -22,7 +22,6 @@ namespace TMPro
             public string text;
             public Sprite image;
             public Color color = Color.white;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
             public OptionData(string text, Sprite image, Color color) { this.text = text; this.image = image; this.color = color; }
         }
