@@ -27,7 +27,6 @@ public class Stat
         }
     }
 
-    public void AddFlat(float value, object source, bool replace = false) => Add(value, StatModType.Flat, source, replace);
     public void AddPercent(float value, object source, bool replace = false) => Add(value, StatModType.Percent, source, replace);
 
     public void Add(float value, StatModType type, object source, bool replace = false)

@@ -91,10 +91,10 @@ public class RuleTests : GameTest
     {
         var stat = new Stat(10);
         object a = new object(), b = new object();
-        stat.AddFlat(5, a);
+        stat.Add(5, StatModType.Flat, a);
         stat.AddPercent(50, b);
         Assert.Equal(22.5f, stat.Value);
-        stat.AddFlat(2, a, true);
+        stat.Add(2, StatModType.Flat, a, true);
         Assert.Equal(18f, stat.Value);
         stat.AddPercent(50, b);
         Assert.Equal(24f, stat.Value);
@@ -132,7 +132,7 @@ public class RuleTests : GameTest
         karma.AddKarma();
         Assert.Equal(100, SaveManager.SaveState.karma);
         SaveManager.SaveState.karma = -100;
-        PlayerStats.Instance.AiTrust.AddFlat(-20, this);
+        PlayerStats.Instance.AiTrust.Add(-20, StatModType.Flat, this);
         Assert.Equal(-100, karma.GetNextKarmaValue());
         Assert.Equal(new[] { 0, 1, 1, 2 }, new[] { karma.GetKarmaIndex(-34), karma.GetKarmaIndex(-33), karma.GetKarmaIndex(33), karma.GetKarmaIndex(34) });
     }
@@ -170,7 +170,7 @@ public class RuleTests : GameTest
     {
         Random.InitState(5);
         Start(false);
-        SpawnerStats.Instance.LightMinionChance.AddFlat(100, this);
+        SpawnerStats.Instance.LightMinionChance.Add(100, StatModType.Flat, this);
         Play("click Play");
         var stats = PlayerStats.Instance;
         var before = (stats.AttackRange.Value, stats.AttackSpeed.Value);
