@@ -71,6 +71,7 @@ public class GenericPopup : MonoBehaviour
 
         if (displayWishlist)
         {
+            wishlistTransform.DOKill();
             wishlistTransform.localScale = Vector3.zero;
             wishlistTransform.gameObject.SetActive(true);
             // SetUpdate(true) uses unscaled time, so this animates while the game is paused.
@@ -102,6 +103,10 @@ public class GenericPopup : MonoBehaviour
 
     private void Open()
     {
+        // A popup shown again while closing drops the pending hide and the close tweens.
+        StopAllCoroutines();
+        bg.DOKill();
+        popupTransform.DOKill();
         isOpened = true;
         bg.color = startBgColor;
         popupTransform.localScale = Vector3.zero;

@@ -105,8 +105,8 @@ public class VirusOrbController : OrbController
             enemyCol.TryGetComponent<MinionController>(out var behav);
             // Damage is truncated to an int; for example, 3.9 deals 3.
             behav?.GetDamage((int)attackDamage, transform.position, false);
-            // Set for any collider found, even one without a MinionController.
-            dealedDamage = true;
+            // Set only when a minion took the damage.
+            dealedDamage |= behav != null;
         }
 
         if (dealedDamage)

@@ -179,6 +179,7 @@ public class JobTests : GameTest
     public void Job10_MenuKeyOpensQuitPromptAndYesQuits()
     {
         Assert.Contains("PopupText: " + Txt("quit_game_popup"), Start(false, "key escape", "wait 1"));
+        Assert.Contains("[Yes]", Play("key escape", "wait 0.2", "key escape", "wait 1"));
         Assert.DoesNotContain("[Yes]", Play("key escape", "wait 1"));
         Play("click Exit", "click Yes");
         Assert.True(Host.Quit);
