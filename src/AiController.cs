@@ -54,7 +54,7 @@ public class AiController : MonoBehaviour
             int index = i < chosen.Length ? chosen[i] : -1;
             if (index < 0 || index >= row.Perks.Length) continue;
             var p = row.Perks[index];
-            p.UpgradeType.GetStat()?.Add(p.Value, p.ModifierType, row, true);
+            p.UpgradeType.GetStat()?.Add(p.Value, p.ModifierType, row);
         }
     }
 }
