@@ -31,8 +31,7 @@ public class DataParticleController : MonoBehaviour
         seedX = Random.Range(0f, 1000f);
         seedY = Random.Range(0f, 1000f);
         _rolledTravelTime = Random.Range(travelTime - 0.2f, travelTime + 0.2f);
-        Vector2 targetPos = new Vector2(0f, 0f);
-        StartCoroutine(FlyToTarget(targetPos));
+        StartCoroutine(FlyToTarget(Vector2.zero));
     }
     IEnumerator FlyToTarget(Vector2 target)
     {

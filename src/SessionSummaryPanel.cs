@@ -79,11 +79,11 @@ public class SessionSummaryPanel : MonoBehaviour
         lvlNameTxt.text = LocalisationSystem.GetTxt("progress_" + level);
         lvlTxt.text = level + "/10";
 
-        int nextLvlPoints = PointsManager.Instance.GetPrevLevelPoints(level);
+        int prevLvlPoints = PointsManager.Instance.GetPrevLevelPoints(level);
         int lvlMax = PointsManager.Instance.GetCurrentLevelPoints(level);
         // Progress within the level; e.g. bounds 100 and 250 with 175 points gives 75/150 = 0.5.
-        float currentLvlPoints = points - nextLvlPoints;
-        int maxLvlPoints = lvlMax - nextLvlPoints;
+        float currentLvlPoints = points - prevLvlPoints;
+        int maxLvlPoints = lvlMax - prevLvlPoints;
 
         float barValue = 1;
         // Equal bounds would mean dividing by zero, so the bar shows full.

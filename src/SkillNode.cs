@@ -160,13 +160,13 @@ public class SkillNode
             return -1;
         }
 
-        int nextPriceIndex = Mathf.Clamp(Level, 0, Data.beforeDialogue.Length - 1);
-        return Data.beforeDialogue[nextPriceIndex];
+        int dialogueIndex = Mathf.Clamp(Level, 0, Data.beforeDialogue.Length - 1);
+        return Data.beforeDialogue[dialogueIndex];
     }
     public int GetAfterDialogueIndex()
     {
         // Uses the level just reached, so after reaching level 1 it reads afterDialogue[0].
-        int nextPriceIndex = Mathf.Clamp(Level - 1, 0, Data.afterDialogue.Length - 1);
-        return Data.afterDialogue[nextPriceIndex];
+        int dialogueIndex = Mathf.Clamp(Level - 1, 0, Data.afterDialogue.Length - 1);
+        return Data.afterDialogue[dialogueIndex];
     }
 }

@@ -10,8 +10,8 @@ public class VirusMinionController : MinionController
     protected override void BeforeKill()
     {
         //spawn virus orb
-        var orbGo = Instantiate(virusOrbPrefab, transform.position, Quaternion.identity);
+        var orb = Instantiate(virusOrbPrefab, transform.position, Quaternion.identity);
         // The orb is registered with the spawner so it is tracked like other orbs.
-        Spawner.Instance.AddOrb(orbGo);
+        Spawner.Instance.AddOrb(orb);
     }
 }

@@ -55,12 +55,9 @@ public class VirusOrbController : OrbController
 
     public override void OnCurrentLightRangeChangeActions()
     {
-        float range = currentLightRange;
-        zoneCircle.localScale = Vector3.one * range;
+        zoneCircle.localScale = Vector3.one * currentLightRange;
 
         // Particle size is the diameter, twice the range, so the burst covers the zone circle.
-        main.startSize = currentLightRange * 2;
-        //Set Visual:
         main.startSize = currentLightRange * 2;
     }
 
