@@ -5,9 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the plan, played through the scene the host builds.
+/// Each part of the game played through the scene the host builds, as a player would.
 /// </summary>
-public class JobTests : GameTest
+public class PlayTests : GameTest
 {
     private static string Txt(string key) => LocalisationSystem.GetTxt(key);
     // A shown dialogue starts with its first line.
@@ -28,7 +28,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job01_StartsInTheMenuWithSaveSettingsLanguageAndIntro()
+    public void StartsInTheMenuWithSaveSettingsLanguageAndIntro()
     {
         PlayerPrefs.SetInt("resoIndex", 0);
         PlayerPrefs.SetInt("language", (int)Language.PL);
@@ -41,7 +41,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_StageHitsMinionsCollectsDataAndEndsInSummary()
+    public void StageHitsMinionsCollectsDataAndEndsInSummary()
     {
         Random.InitState(2);
         Start(false);
@@ -55,7 +55,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_SummaryCountsUpAndSavesTheStageCashOnce()
+    public void SummaryCountsUpAndSavesTheStageCashOnce()
     {
         Random.InitState(3);
         Start(false);
@@ -70,7 +70,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_LevelTenCompletesWithDemoEndFirstThenSummary()
+    public void LevelTenCompletesWithDemoEndFirstThenSummary()
     {
         Start(false, "click Play");
         PointsManager.Instance.AddPoints(100, 0);
@@ -87,7 +87,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_PauseFreezesTimeThenResumeAndEndRun()
+    public void PauseFreezesTimeThenResumeAndEndRun()
     {
         var paused = Start(false, "click Play", "wait 1", "key escape", "wait 2");
         Assert.Contains("[Resume]", paused);
@@ -100,7 +100,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_SkillTreeSellsUnlocksAndChangesStats()
+    public void SkillTreeSellsUnlocksAndChangesStats()
     {
         Start(false);
         SaveManager.Instance.AddCash(20);
@@ -119,7 +119,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_PerksTabUnlocksWithPopupAndGlitchAndPerksApply()
+    public void PerksTabUnlocksWithPopupAndGlitchAndPerksApply()
     {
         var screen = Start(false, "click Upgrades", "wait 1");
         Assert.Contains("[PerksTab] (locked)", screen);
@@ -145,7 +145,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_SettingsAreStoredAppliedAndShownAgain()
+    public void SettingsAreStoredAppliedAndShownAgain()
     {
         Start(false, "click Settings", "wait 1", "set MusicVolume 0.2", "set Resolution 1", "set Fullscreen false", "set Vsync true", "set Language 1");
         var screen = Play("click CloseSettings", "wait 1", "click Settings", "wait 1");
@@ -161,7 +161,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_DialoguesShowOnceInOrderAndContinue()
+    public void DialoguesShowOnceInOrderAndContinue()
     {
         Start(true);
         Assert.Contains(Dialogue("dialogue_intro_1"), Play("click DialogueClose", "wait 2"));
@@ -176,7 +176,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_MenuKeyOpensQuitPromptAndYesQuits()
+    public void MenuKeyOpensQuitPromptAndYesQuits()
     {
         Assert.Contains("PopupText: " + Txt("quit_game_popup"), Start(false, "key escape", "wait 1"));
         Assert.Contains("[Yes]", Play("key escape", "wait 0.2", "key escape", "wait 1"));
@@ -186,7 +186,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_ResetProgressReloadsTheSceneOnAFreshSave()
+    public void ResetProgressReloadsTheSceneOnAFreshSave()
     {
         Start(false);
         var oldManager = GameManager.Instance;
@@ -199,7 +199,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_LinksOpenTheirAddresses()
+    public void LinksOpenTheirAddresses()
     {
         Start(false, "click Discord", "click PressKit", "click Feedback", "click Wishlist");
         var output = Output.ToString();
@@ -208,7 +208,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_FileSaverWritesScriptsAndJsonAndReadsJsonBack()
+    public void FileSaverWritesScriptsAndJsonAndReadsJsonBack()
     {
         var cwd = Directory.GetCurrentDirectory();
         Directory.CreateDirectory(DataPath);
@@ -229,7 +229,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_VisualsFollowTheGame()
+    public void VisualsFollowTheGame()
     {
         Start(false, "click Upgrades", "wait 1");
         Assert.InRange(((RectTransform)Object.FindObjectsOfType<SkillTreeConnector>()[0].transform).sizeDelta.x, 140f, 150f);

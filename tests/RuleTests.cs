@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on.
+/// The rules that the game's parts rest on.
 /// </summary>
 public class RuleTests : GameTest
 {
@@ -76,13 +76,13 @@ public class RuleTests : GameTest
         Start(false);
         SaveManager.Instance.AddCash(100);
         var screen = Play("click Upgrades", "wait 1", "click Skill4", "wait 2");
-        Assert.Contains(JobTests.Dialogue("dialogue_skill_before_0"), screen);
+        Assert.Contains(PlayTests.Dialogue("dialogue_skill_before_0"), screen);
         Assert.Equal(100, SaveManager.SaveState.cash);
         Assert.False(DialogueManager.Instance.CheckMenuDialogue(null));
 
         screen = Play("click DialogueClose", "wait 1", "click Skill4", "wait 2");
         Assert.Equal(92, SaveManager.SaveState.cash);
-        Assert.Contains(JobTests.Dialogue("dialogue_skill_after_0"), screen);
+        Assert.Contains(PlayTests.Dialogue("dialogue_skill_after_0"), screen);
         Assert.True(SaveManager.SaveState.afterSkillDialogue[0]);
     }
 
